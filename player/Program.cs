@@ -50,14 +50,14 @@ public static class Program
     }
 
     // The newest active button of that name, so that a dialog's button wins over the screen behind it.
-    private static void Click(string name)
+    public static void Click(string name)
     {
         Button button = Engine.All<Button>().LastOrDefault(b => b.name == name);
         if (button == null) Console.WriteLine("no button " + name);
         else button.onClick.Invoke();
     }
 
-    private static void Tap(int row, int line)
+    public static void Tap(int row, int line)
     {
         Circle circle = Circles().FirstOrDefault(c => c.Row == row && c.Line == line);
         if (circle == null) Console.WriteLine("no circle " + row + " " + line);
@@ -65,7 +65,7 @@ public static class Program
     }
 
     // Only the circles under the Canvas are on the board.
-    private static Circle[] Circles() { return Engine.All<Circle>().Where(c => c.transform.parent != null).ToArray(); }
+    public static Circle[] Circles() { return Engine.All<Circle>().Where(c => c.transform.parent != null).ToArray(); }
 
     private static void Print()
     {

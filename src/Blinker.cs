@@ -10,8 +10,8 @@ public class Blinker : MonoBehaviour
  
 	Image image;
 
-	// Use this for initialization
-	void Start()
+	// Do() may come before this object's Start, so the image is taken in Awake
+	void Awake()
 	{
 		image = this.gameObject.GetComponent<Image>();
 	}

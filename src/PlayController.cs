@@ -195,7 +195,9 @@ public class PlayController : MonoBehaviour {
         List<Column> gCols = new List<Column>();
         while(gCols.Count < countGuideCircle)
         {
-            Column item = new Column(UnityEngine.Random.Range(0, 9), UnityEngine.Random.Range(0, 9));
+            // 偶数行は8個、奇数行は9個
+            int row = UnityEngine.Random.Range(0, MAX_CIRCLE_IN_ROW);
+            Column item = new Column(row, UnityEngine.Random.Range(0, row % 2 > 0 ? 9 : 8));
 
             if (item.Equals(tina))
             {

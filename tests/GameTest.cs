@@ -2,8 +2,10 @@ using System;
 using System.IO;
 using System.Linq;
 using System.Threading;
+using Manager;
 using UnityEngine;
 using UnityEngine.SceneManagement;
+using UnityEngine.UI;
 using Xunit;
 
 [assembly: CollectionBehavior(DisableTestParallelization = true)]
@@ -53,5 +55,40 @@ public abstract class GameTest : IDisposable
             Thread.Sleep(10);
         }
         Assert.True(condition());
+    }
+
+    // A saved play as PlayController restores it: every circle free but the blocked ones, the cat and the score.
+    protected static void SaveBoard(int score, Column cat, params Column[] blocked)
+    {
+        PlayDataManager play = Singleton<PlayDataManager>.Instance;
+        play.IsPlayData = true;
+        for (int row = 0; row < 9; row++)
+        {
+            int r = row;
+            play.SetFiledStatus(Enumerable.Range(0, row % 2 == 0 ? 8 : 9).Select(line => blocked.Contains(new Column(r, line)) ? Circle.kStatus.On : Circle.kStatus.Off).ToArray(), row);
+        }
+        play.SetScore(score);
+        play.SetCatColumn(cat);
+    }
+
+    protected static Circle At(int row, int line) { return Program.Circles().Single(c => c.Row == row && c.Line == line); }
+
+    protected static int Blocked() { return Program.Circles().Count(c => c.Status == Circle.kStatus.On); }
+
+    protected static (int, int) CatAt()
+    {
+        Cat cat = Engine.All<Cat>().Single();
+        return (cat.Row, cat.Line);
+    }
+
+    protected static Text Label(string name) { return Engine.All<Text>().Last(t => t.name == name); }
+
+    protected static string DialogName() { return Engine.All<DialogBase>().Single().name; }
+
+    protected static void ShowResult(int score)
+    {
+        Singleton<SceneDataManager>.Instance.Score = score;
+        SceneManager.LoadScene("Result");
+        Run(1);
     }
 }
