@@ -71,9 +71,8 @@ public static class Scenes
 
     private static void Title()
     {
-        GameObject canvas = Node("Canvas", null);
-        canvas.AddComponent<Canvas>();
-        TitleController title = canvas.AddComponent<TitleController>();
+        TitleController title = Screen<TitleController>();
+        GameObject canvas = title.gameObject;
         title.mImageHeader = Animated(canvas, "Header");
         title.mImageLogo = Animated(canvas, "Logo");
         title.mImageCat = Animated(canvas, "Cat");
@@ -94,9 +93,8 @@ public static class Scenes
 
     private static void Play()
     {
-        GameObject canvas = Node("Canvas", null);
-        canvas.AddComponent<Canvas>();
-        PlayController play = canvas.AddComponent<PlayController>();
+        PlayController play = Screen<PlayController>();
+        GameObject canvas = play.gameObject;
         play.mTextScore = Label(canvas, "TextScore");
         play.mTextBestScore = Label(canvas, "TextBest");
         Clickable(canvas, "Retire", play.OnClickRetire);
@@ -104,9 +102,8 @@ public static class Scenes
 
     private static void Result()
     {
-        GameObject canvas = Node("Canvas", null);
-        canvas.AddComponent<Canvas>();
-        ResultController result = canvas.AddComponent<ResultController>();
+        ResultController result = Screen<ResultController>();
+        GameObject canvas = result.gameObject;
         result.mTextScore = Label(canvas, "TextScore");
         result.mTextBestScore = Label(canvas, "TextBest");
         result.mObjNew = Node("New", canvas);
@@ -120,9 +117,8 @@ public static class Scenes
 
     private static void Help()
     {
-        GameObject canvas = Node("Canvas", null);
-        canvas.AddComponent<Canvas>();
-        HelpController help = canvas.AddComponent<HelpController>();
+        HelpController help = Screen<HelpController>();
+        GameObject canvas = help.gameObject;
         Clickable(canvas, "Close", help.OnClickClose);
     }
 
@@ -162,6 +158,14 @@ public static class Scenes
             }).ToArray();
             return root;
         });
+    }
+
+    // The scene's "Canvas", holding its controller.
+    private static T Screen<T>() where T : MonoBehaviour
+    {
+        GameObject canvas = Node("Canvas", null);
+        canvas.AddComponent<Canvas>();
+        return canvas.AddComponent<T>();
     }
 
     private static GameObject Node(string name, GameObject parent)

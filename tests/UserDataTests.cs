@@ -18,4 +18,31 @@ public class UserDataTests : GameTest
         Assert.Equal(10, user.getScores().Length);
         Assert.Equal(17, user.getBestScore());
     }
+
+    [Fact]
+    public void TheInterstitialComesEverySecondCallAndTheHouseAdEveryThird()
+    {
+        UserDataManager user = Singleton<UserDataManager>.Instance;
+        Assert.Equal(new[] { false, true, false, true }, Enumerable.Range(0, 4).Select(i => user.NeedShowInterstitial()));
+        Assert.Equal(new[] { false, false, true, false, false, true }, Enumerable.Range(0, 6).Select(i => user.NeedShowHouseAd()));
+    }
+
+    [Fact]
+    public void PlayDataIsSavedRestoredAndWipedWhenCleared()
+    {
+        PlayDataManager play = Singleton<PlayDataManager>.Instance;
+        Assert.False(play.IsPlayData);
+        play.IsPlayData = true;
+        play.SetFiledStatus(new[] { Circle.kStatus.On, Circle.kStatus.Off, Circle.kStatus.Goal }, 2);
+        play.SetScore(4);
+        play.SetCatColumn(new Column(3, 5));
+        Assert.True(play.IsPlayData);
+        Assert.Equal(new[] { Circle.kStatus.On, Circle.kStatus.Off, Circle.kStatus.Goal }, play.GetFiledStatus(2));
+        Assert.Equal(4, play.GetScore());
+        Assert.True(new Column(3, 5).Equals(play.GetCatColumn()));
+        play.IsPlayData = false;
+        Assert.Empty(play.GetFiledStatus(2));
+        Assert.Equal(0, play.GetScore());
+        Assert.Null(play.GetCatColumn());
+    }
 }
