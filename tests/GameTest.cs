@@ -1,6 +1,7 @@
 using System;
 using System.IO;
 using System.Linq;
+using System.Reflection;
 using System.Threading;
 using Manager;
 using UnityEngine;
@@ -23,6 +24,8 @@ public abstract class GameTest : IDisposable
         Environment.SetEnvironmentVariable("PLAYERPREFS_PATH", mPrefs);
         Screen.SetResolution(640, 1136, false);
         Engine.NewWorld();
+        // The requests of an earlier world are not this one's: a new run starts with an empty queue.
+        typeof(NetworkManager).GetField("m_pInstance", BindingFlags.NonPublic | BindingFlags.Static).SetValue(null, null);
         Scenes.Register(AdServer.Start());
         Console.SetOut(mLog);
     }

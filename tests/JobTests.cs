@@ -13,12 +13,11 @@ public class JobTests : GameTest
     public void TitleOpensAndTheFirstTitleOfARunAsksForTheHouseAd()
     {
         Engine.LoadFirstScene("Title");
-        Run(2);
+        RunUntil(() => Log.Contains("/api/index?func_id=1&interstitial_registration_id=YOUR_AD_REGISTRATION_ID"));
         Assert.Contains("[analytics] screen タイトル", Log);
         Assert.Contains("[sound] play bgm (loop)", Log);
         Assert.Contains("[admob] banner shown", Log);
         Assert.Contains("SignupWithBaseNameCallback", Log);
-        Assert.Contains("/api/index?func_id=1&interstitial_registration_id=YOUR_AD_REGISTRATION_ID", Log);
         SceneManager.LoadScene("Title");
         Run(2);
         Assert.Single(Regex.Matches(Log, "/api/index"));
