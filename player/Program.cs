@@ -79,7 +79,11 @@ public static class Program
             Console.WriteLine("  dialog " + dialog.name + (dialog.mText.text.Length > 0 ? " \"" + dialog.mText.text + "\"" : "") + ": "
                 + string.Join(", ", dialog.mArrButtons.Select(b => b.name + " " + b.GetComponentInChildren<Text>().text)));
         }
-        if (Engine.All<AdManager>().Any(ad => ad.transform.Find("AdCanvas/AdImage").gameObject.activeSelf)) Console.WriteLine("  house ad shown: AdImage (open) AdBG (close)");
+        if (Engine.All<AdManager>().Count > 0)
+        {
+            bool shown = Engine.All<AdManager>().Any(ad => ad.transform.Find("AdCanvas/AdImage").gameObject.activeSelf);
+            Console.WriteLine(shown ? "  house ad: shown (click AdImage to open it, AdBG to close it)" : "  house ad: not shown");
+        }
         Circle[] circles = Circles();
         if (circles.Length == 0) return;
         Cat cat = Engine.All<Cat>().FirstOrDefault();

@@ -4,7 +4,9 @@ using System.Linq;
 using System.Net;
 using System.Net.Sockets;
 using System.Reflection;
+using System.Text;
 using System.Threading;
+using System.Threading.Tasks;
 using Manager;
 using MiniJSON;
 using UnityEngine;
@@ -40,22 +42,34 @@ public class RuleTests : GameTest
     {
         NetworkManager net = NetworkManager.getInstance();
         string url = AdServer.Start();
+        var emptyServer = new TcpListener(IPAddress.Loopback, 0);
+        emptyServer.Start();
+        Task.Run(() =>
+        {
+            using (Socket client = emptyServer.AcceptSocket())
+            {
+                client.Receive(new byte[4096]);
+                client.Send(Encoding.ASCII.GetBytes("HTTP/1.1 200 OK\r\nContent-Length: 0\r\nConnection: close\r\n\r\n"));
+            }
+        });
+        string empty = "http://127.0.0.1:" + ((IPEndPoint)emptyServer.LocalEndpoint).Port + "/";
         var answers = new List<string>();
-        foreach ((string baseUrl, bool withParams) in new[] { (url.Replace("api/index", "missing"), true), ("", true), (url, false), (url, true) })
+        foreach ((string baseUrl, bool withParams) in new[] { (url.Replace("api/index", "missing"), true), ("", true), (url, false), (url, true), (empty, true) })
         {
             var param = new NetworkManager.WWWParam { baseUrl = baseUrl, callback = (id, text) => answers.Add(id + " " + text) };
             if (withParams) param.pList.Add(new NetworkManager.KeyValue("none", "none", 0));
             net.connect(param);
         }
-        for (int i = 0; i < 500 && answers.Count < 2; i++)
+        for (int i = 0; i < 500 && answers.Count < 3; i++)
         {
             net.update();
             Thread.Sleep(5);
         }
-        for (int i = 0; i < 20; i++) net.update();
-        Assert.Equal(2, answers.Count);
+        emptyServer.Stop();
+        Assert.Equal(3, answers.Count);
         Assert.Equal("1 404 Not Found", answers[0]);
         Assert.StartsWith("0 {\"app_url\"", answers[1]);
+        Assert.Equal("1 ", answers[2]);
     }
 
     [Fact]
