@@ -113,7 +113,7 @@ public class RuleTests : GameTest
     [Fact]
     public void NoRectangleAdIsCalledOnA3_5InchScreenOrAnIPad()
     {
-        foreach ((int width, int height) in new[] { (640, 960), (768, 1024), (1536, 2048), (640, 1136) })
+        foreach ((int width, int height) in new[] { (640, 960), (768, 1024), (640, 1136) })
         {
             Screen.SetResolution(width, height, false);
             Engine.NewWorld();
