@@ -15,12 +15,11 @@ namespace UnityEngine
 
     public class Sprite : Object
     {
-        public Texture2D texture { get; private set; }
         public Rect rect { get; private set; }
 
         public static Sprite Create(Texture2D texture, Rect rect, Vector2 pivot)
         {
-            return new Sprite { texture = texture, rect = rect, name = texture.name };
+            return new Sprite { rect = rect, name = texture.name };
         }
     }
 
@@ -32,19 +31,13 @@ namespace UnityEngine
     {
         public AudioClip clip { get; set; }
         public bool loop { get; set; }
-        public bool isPlaying { get; private set; }
 
         public void Play()
         {
-            isPlaying = true;
             Debug.Log("[sound] play " + (clip == null ? "nothing" : clip.name) + (loop ? " (loop)" : ""));
         }
 
-        public void Stop()
-        {
-            if (isPlaying) Debug.Log("[sound] stop " + (clip == null ? "nothing" : clip.name));
-            isPlaying = false;
-        }
+        public void Stop() { Debug.Log("[sound] stop " + (clip == null ? "nothing" : clip.name)); }
 
         public void PlayOneShot(AudioClip oneShot) { Debug.Log("[sound] play " + oneShot.name); }
     }

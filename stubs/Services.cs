@@ -82,7 +82,6 @@ namespace UnityEngine
         public static string GetString(string key) { return Prefs.TryGetValue(key, out object v) && v is string s ? s : ""; }
         public static void SetString(string key, string value) { Prefs[key] = value; }
         public static void DeleteKey(string key) { Prefs.Remove(key); }
-        public static void DeleteAll() { Prefs.Clear(); }
         public static void Save() { File.WriteAllText(Path, JsonSerializer.Serialize(Prefs)); }
     }
 
