@@ -51,7 +51,6 @@ namespace UnityEngine
         public Transform transform { get; private set; }
         public bool activeSelf { get { return mActive; } }
         public bool activeInHierarchy { get { return mActive && (transform.parent == null || transform.parent.gameObject.activeInHierarchy); } }
-        internal Scene scene { get { return transform.parent == null ? mScene : transform.parent.gameObject.scene; } }
 
         public void SetActive(bool value)
         {
