@@ -59,6 +59,22 @@ public class AdManager : MonoBehaviour
         DontDestroyOnLoad(gameObject);
         netManagerInstance = NetworkManager.getInstance();
 
+        // シーンを読み直して増えたものは捨て、最初のものを残す
+        if (_instance != null && _instance != this)
+        {
+            Destroy(gameObject);
+        }
+        else
+        {
+            _instance = this;
+        }
+
+        // Instanceで作ったものには広告を表示するキャンバスがない
+        if (transform.Find("AdCanvas") == null)
+        {
+            return;
+        }
+
         adImageGO = transform.Find("AdCanvas/AdImage").gameObject;
         adImage = adImageGO.GetComponent<Image>();
 
@@ -70,8 +86,11 @@ public class AdManager : MonoBehaviour
     // Use this for initialization
     void Start()
     {
-        adImageGO.SetActive(false);
-        adBGGO.SetActive(false);
+        if (adImageGO != null)
+        {
+            adImageGO.SetActive(false);
+            adBGGO.SetActive(false);
+        }
     }
 
     // Update is called once per frame
@@ -168,7 +187,7 @@ public class AdManager : MonoBehaviour
             }
         }
 
-        if (result)
+        if (result && adImageGO != null)
         {
             adImageGO.SetActive(true);
             adBGGO.SetActive(true);
@@ -182,6 +201,14 @@ public class AdManager : MonoBehaviour
         adClicked = false;
         WWW www = new WWW(interstitialAdImageUrl);
         yield return www;
+
+        // 画像が取れなかったときは表示しない
+        if (!string.IsNullOrEmpty(www.error))
+        {
+            adImageGO.SetActive(false);
+            adBGGO.SetActive(false);
+            yield break;
+        }
 
         if (adImage != null)
         {

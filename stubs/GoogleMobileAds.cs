@@ -62,5 +62,11 @@ namespace GoogleMobileAds.Api
             mLoaded = false;
             if (OnAdClosed != null) OnAdClosed(this, EventArgs.Empty);
         }
+
+        public void Destroy()
+        {
+            mLoaded = false;
+            Debug.Log("[admob] interstitial destroyed " + mUnitId);
+        }
     }
 }

@@ -1,4 +1,6 @@
+using System.Collections;
 using System.Linq;
+using System.Reflection;
 using System.Text.RegularExpressions;
 using Manager;
 using UnityEngine;
@@ -272,5 +274,14 @@ public class JobTests : GameTest
     {
         Engine.LoadFirstScene("Test");
         RunUntil(() => Log.Contains("/api/index?func_id=1&interstitial_registration_id=YOUR_TEST_AD_REGISTRATION_ID"));
+
+        // With no AdManager in the scene, Instance makes one that asks all the same but has nothing to show the ad on.
+        RunUntil(() => Log.Contains("/ad.png"));
+        Engine.NewWorld();
+        new GameObject("TestScript").AddComponent<TestScript>();
+        AdManager.Instance.baseUrl = AdServer.Start();
+        IList queue = (IList)typeof(NetworkManager).GetField("m_pConnectList", BindingFlags.NonPublic | BindingFlags.Instance).GetValue(NetworkManager.getInstance());
+        RunUntil(() => Regex.Matches(Log, "YOUR_TEST_AD_REGISTRATION_ID").Count == 2 && queue.Count == 0);
+        Assert.DoesNotContain("Exception", Log);
     }
 }

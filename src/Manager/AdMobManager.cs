@@ -79,8 +79,10 @@ namespace Manager {
 		///  次のが用意できる
 		/// </summary>
 		public void HandleAdClosed(object sender, EventArgs e) {
-			// An interstitial can be shown only once, so a new one is loaded after each close.
+			// An interstitial can be shown only once, so it is released and a new one is loaded after each close.
 			_mIsCloseInterstitial = true;
+			_mInterstitial.OnAdClosed -= this.HandleAdClosed;
+			_mInterstitial.Destroy();
 			this.RequestInterstitial();
 		}
 
