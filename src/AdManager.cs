@@ -105,7 +105,7 @@ public class AdManager : MonoBehaviour
         param.baseUrl = this.baseUrl;
         param.funcId = this.funcId;
         param.regId = this.regId;
-        param.pList.Add(new NetworkManager.KeyValue("none", "none", 0));
+        param.pList.Add(new NetworkManager.KeyValue("none", "none", NetworkManager.KeyValue.VALUE_TYPE_STRING));
         param.callback = AdRequestCompletedCallback;
 
         netManagerInstance.connect(param);
@@ -116,7 +116,7 @@ public class AdManager : MonoBehaviour
         bool result = false;
         IDictionary data = null;
 
-        if (errorID == 1)
+        if (errorID == NetStatusID.CONNECT)
         {
             if (!string.IsNullOrEmpty(responseText))
             {
@@ -128,7 +128,7 @@ public class AdManager : MonoBehaviour
                 Debug.Log("connecting.....");
             }
         }
-        else if (errorID == 0)
+        else if (errorID == NetStatusID.SUCCESS)
         {
             if (string.IsNullOrEmpty(responseText))
             {
@@ -150,7 +150,7 @@ public class AdManager : MonoBehaviour
                 }
             }
         }
-        else if (errorID == 2)
+        else if (errorID == NetStatusID.TIME_OUT)
         {
             Debug.LogWarning("AdRequestCompletedCallback: Connection time out!");
             result = false;

@@ -197,7 +197,7 @@ public class PlayController : MonoBehaviour {
         {
             // 偶数行は8個、奇数行は9個
             int row = UnityEngine.Random.Range(0, MAX_CIRCLE_IN_ROW);
-            Column item = new Column(row, UnityEngine.Random.Range(0, row % 2 > 0 ? 9 : 8));
+            Column item = new Column(row, UnityEngine.Random.Range(0, row % 2 > 0 ? MAX_CIRCLE_IN_LINE : 8));
 
             if (item.Equals(tina))
             {

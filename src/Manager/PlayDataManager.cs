@@ -24,7 +24,7 @@ namespace Manager {
 				// Clearing the flag wipes the nine saved rows, the score and the cat position, so
 				// GetCatColumn returns null afterwards.
 				if (!value) {
-					for (int i = 0; i < 9; i++) {
+					for (int i = 0; i < PlayController.MAX_CIRCLE_IN_ROW; i++) {
 						SetFiledStatus (new Circle.kStatus[] {}, i);
 					}
 					PlayerPrefs.DeleteKey ("before_score");
