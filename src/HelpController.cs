@@ -5,7 +5,7 @@ using System;
 public class HelpController : MonoBehaviour {
     void Start()
     {
-        GAObject.SendScreenView("ヘルプ");
+        GAObject.SendScreenView(GAObject.SCREEN_HELP);
 
         Singleton<Manager.TransitionManager>.Instance.FadeOut(this.gameObject, null);
     }

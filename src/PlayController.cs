@@ -44,7 +44,7 @@ public class PlayController : MonoBehaviour {
 
     void Start()
     {
-        GAObject.SendScreenView("プレイ");
+        GAObject.SendScreenView(GAObject.SCREEN_PLAY);
 
         Singleton<Manager.TransitionManager>.Instance.FadeOut(gameObject, null);
     }
@@ -646,7 +646,7 @@ public class PlayController : MonoBehaviour {
     public void DidHideGameOverDialog(DialogBase dialog)
     {
         Singleton<Manager.TransitionManager>.Instance.FadeIn(gameObject, (GameObject obj) => {
-            SceneManager.LoadScene("Result");
+            SceneManager.LoadScene(SceneNames.Result);
         });
     }
 
@@ -677,7 +677,7 @@ public class PlayController : MonoBehaviour {
             Singleton<Manager.PlayDataManager>.Instance.IsPlayData = false;
 
             Singleton<Manager.TransitionManager>.Instance.FadeIn(gameObject, (obj) => {
-                SceneManager.LoadScene("Title");
+                SceneManager.LoadScene(SceneNames.Title);
             });
         }
 

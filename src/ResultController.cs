@@ -14,7 +14,7 @@ public class ResultController : MonoBehaviour {
     private bool _mIsLoadNend;
 
     void Start () {
-        GAObject.SendScreenView("結果");
+        GAObject.SendScreenView(GAObject.SCREEN_RESULT);
 
         _mScore = Singleton<Manager.SceneDataManager>.Instance.Score;
         _mIsBest = Singleton<Manager.UserDataManager>.Instance.setScore(_mScore);
@@ -86,7 +86,7 @@ public class ResultController : MonoBehaviour {
         Singleton<Manager.ADGManager>.Instance.HideRectangle();
 
         Singleton<Manager.TransitionManager>.Instance.FadeIn(gameObject, (obj) => {
-            SceneManager.LoadScene("Title");
+            SceneManager.LoadScene(SceneNames.Title);
         });
     }
     public void OnClickRetry()
@@ -98,7 +98,7 @@ public class ResultController : MonoBehaviour {
         Singleton<Manager.TransitionManager>.Instance.FadeIn(gameObject, (obj) => {
             Singleton<Manager.SceneDataManager>.Instance.Score = 0;
 
-            SceneManager.LoadScene("Play");
+            SceneManager.LoadScene(SceneNames.Play);
         });
     }
     public void OnClickRanking()
@@ -119,7 +119,7 @@ public class ResultController : MonoBehaviour {
     {
         if (index == 0)
         {
-            GAObject.SendEvent("ポップアップ", "レビュー", "はい");
+            GAObject.SendEvent(GAObject.CATEGORY_POPUP, GAObject.ACTION_REVIEW, GAObject.LABEL_YES);
 
             Singleton<Manager.UserDataManager>.Instance.AlreadyReview = true;
 
@@ -127,7 +127,7 @@ public class ResultController : MonoBehaviour {
         }
         else
         {
-            GAObject.SendEvent("ポップアップ", "レビュー", "いいえ");
+            GAObject.SendEvent(GAObject.CATEGORY_POPUP, GAObject.ACTION_REVIEW, GAObject.LABEL_NO);
         }
 
         dialog.Hide();
@@ -141,13 +141,13 @@ public class ResultController : MonoBehaviour {
     {
         if (index == 0)
         {
-            GAObject.SendEvent("ポップアップ", "シェア", "はい");
+            GAObject.SendEvent(GAObject.CATEGORY_POPUP, GAObject.ACTION_SHARE, GAObject.LABEL_YES);
 
             SocialWorker.CreateChooser(GetShareText(), string.Empty, OnResult);
         }
         else
         {
-            GAObject.SendEvent("ポップアップ", "シェア", "いいえ");
+            GAObject.SendEvent(GAObject.CATEGORY_POPUP, GAObject.ACTION_SHARE, GAObject.LABEL_NO);
         }
 
         dialog.Hide();
@@ -159,7 +159,7 @@ public class ResultController : MonoBehaviour {
 
     string GetShareText()
     {
-        return string.Format("{0}匹捕まえました！あなたはもっと捕まえられる？「うちの白い猫を探してください！」 {1}", Singleton<Manager.UserDataManager>.Instance.getBestScore(), "http://store.example/app");
+        return string.Format(AppData.SHARE_TEXT, Singleton<Manager.UserDataManager>.Instance.getBestScore(), "http://store.example/app");
     }
 
     public void OnResult(SocialWorkerResult res)

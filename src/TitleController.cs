@@ -125,11 +125,11 @@ public class TitleController : MonoBehaviour
 			{
 				Singleton<UserDataManager>.Instance.FirstLaunch = false;
 				Singleton<SceneDataManager>.Instance.FromScene = SceneDataManager.kFromScene.Replace;
-				SceneManager.LoadScene("Help");
+				SceneManager.LoadScene(SceneNames.Help);
 			}
 			else
 			{
-				SceneManager.LoadScene("Play");
+				SceneManager.LoadScene(SceneNames.Play);
 			}
 
 		});
@@ -148,7 +148,7 @@ public class TitleController : MonoBehaviour
 		Singleton<TransitionManager>.Instance.FadeIn(gameObject, (GameObject obj) =>
 		{
 			Singleton<SceneDataManager>.Instance.FromScene = SceneDataManager.kFromScene.Push;
-			SceneManager.LoadScene("Help", LoadSceneMode.Additive);
+			SceneManager.LoadScene(SceneNames.Help, LoadSceneMode.Additive);
 		});
 	}
 

@@ -34,7 +34,7 @@ namespace Manager {
 		/// バナー広告
 		/// </summary>
 		private void RequestBanner() {
-			_mBannerView = new BannerView ("YOUR_ADMOB_BANNER_UNIT_ID", AdSize.Banner, AdPosition.Bottom);
+			_mBannerView = new BannerView (AppData.ADMOB_BANNER_UNIT_ID, AdSize.Banner, AdPosition.Bottom);
 			AdRequest request = new AdRequest.Builder ().AddTestDevice ("SIMULATOR").Build ();
 			_mBannerView.LoadAd (request);
 
@@ -59,7 +59,7 @@ namespace Manager {
 		/// インタステーシャル
 		/// </summary>
 		private void RequestInterstitial() {
-			_mInterstitial = new InterstitialAd("YOUR_ADMOB_INTERSTITIAL_UNIT_ID");
+			_mInterstitial = new InterstitialAd(AppData.ADMOB_INTERSTITIAL_UNIT_ID);
 			AdRequest request = new AdRequest.Builder ().AddTestDevice ("SIMULATOR").Build ();
 			_mInterstitial.LoadAd(request);
 			_mInterstitial.OnAdClosed += this.HandleAdClosed;

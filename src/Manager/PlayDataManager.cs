@@ -15,11 +15,11 @@ namespace Manager {
 		/// </summary>
 		public bool IsPlayData {
 			get {
-				if (!PlayerPrefs.HasKey ("is_playdata")) return false;
-				return PlayerPrefs.GetInt ("is_playdata") == 1;
+				if (!PlayerPrefs.HasKey (PlayerPrefKeys.IsPlayData)) return false;
+				return PlayerPrefs.GetInt (PlayerPrefKeys.IsPlayData) == 1;
 			}
 			set {
-				PlayerPrefs.SetInt ("is_playdata", value ? 1 : 0);
+				PlayerPrefs.SetInt (PlayerPrefKeys.IsPlayData, value ? 1 : 0);
 				PlayerPrefs.Save ();
 				// Clearing the flag wipes the nine saved rows, the score and the cat position, so
 				// GetCatColumn returns null afterwards.
@@ -27,9 +27,9 @@ namespace Manager {
 					for (int i = 0; i < PlayController.MAX_CIRCLE_IN_ROW; i++) {
 						SetFiledStatus (new Circle.kStatus[] {}, i);
 					}
-					PlayerPrefs.DeleteKey ("before_score");
-					PlayerPrefs.DeleteKey ("before_cat_colmun_row");
-					PlayerPrefs.DeleteKey ("before_cat_colmun_line");
+					PlayerPrefs.DeleteKey (PlayerPrefKeys.BeforeScore);
+					PlayerPrefs.DeleteKey (PlayerPrefKeys.BeforeCatColumnRow);
+					PlayerPrefs.DeleteKey (PlayerPrefKeys.BeforeCatColumnLine);
 				}
 			}
 		}
@@ -39,7 +39,7 @@ namespace Manager {
 		/// enum values as they were stored.
 		/// </summary>
 		public Circle.kStatus[] GetFiledStatus(int row) {
-			var vals = PlayerPrefsX.GetIntArray ("filed_block_types_" + row);
+			var vals = PlayerPrefsX.GetIntArray (PlayerPrefKeys.FiledBlockTypes + row);
 			var types = new Circle.kStatus[vals.Length];
 			for (int i = 0; i < vals.Length; i++) {
 				types [i] = (Circle.kStatus)vals [i];
@@ -53,28 +53,28 @@ namespace Manager {
 			}
 			// Not saved here. The next PlayerPrefs.Save() call, such as in SetScore, writes it
 			// out.
-			PlayerPrefsX.SetIntArray ("filed_block_types_" + row, vals);
+			PlayerPrefsX.SetIntArray (PlayerPrefKeys.FiledBlockTypes + row, vals);
 		}
 
 		public int GetScore() {
-			if (!PlayerPrefs.HasKey ("before_score")) return 0;
-			return PlayerPrefs.GetInt ("before_score");
+			if (!PlayerPrefs.HasKey (PlayerPrefKeys.BeforeScore)) return 0;
+			return PlayerPrefs.GetInt (PlayerPrefKeys.BeforeScore);
 		}
 		public void SetScore(int score) {
-			PlayerPrefs.SetInt ("before_score", score);
+			PlayerPrefs.SetInt (PlayerPrefKeys.BeforeScore, score);
 			PlayerPrefs.Save ();
 		}
 
 		public Column GetCatColumn() {
 			// Both keys must exist, or there is no cat position to restore.
-			if (!PlayerPrefs.HasKey ("before_cat_colmun_row") || !PlayerPrefs.HasKey ("before_cat_colmun_line")) {
+			if (!PlayerPrefs.HasKey (PlayerPrefKeys.BeforeCatColumnRow) || !PlayerPrefs.HasKey (PlayerPrefKeys.BeforeCatColumnLine)) {
 				return null;
 			}
-			return new Column (PlayerPrefs.GetInt ("before_cat_colmun_row"), PlayerPrefs.GetInt ("before_cat_colmun_line"));
+			return new Column (PlayerPrefs.GetInt (PlayerPrefKeys.BeforeCatColumnRow), PlayerPrefs.GetInt (PlayerPrefKeys.BeforeCatColumnLine));
 		}
 		public void SetCatColumn(Column column) {
-			PlayerPrefs.SetInt ("before_cat_colmun_row", column.row);
-			PlayerPrefs.SetInt ("before_cat_colmun_line", column.line);
+			PlayerPrefs.SetInt (PlayerPrefKeys.BeforeCatColumnRow, column.row);
+			PlayerPrefs.SetInt (PlayerPrefKeys.BeforeCatColumnLine, column.line);
 			PlayerPrefs.Save ();
 
 		}

@@ -21,11 +21,11 @@ namespace Manager {
 		public bool FirstLaunch {
 			get {
 				// A missing key reads as true, so a new install counts as a first launch.
-				if (!PlayerPrefs.HasKey ("first_launch")) return true;
-				return PlayerPrefs.GetInt ("first_launch") == 1;
+				if (!PlayerPrefs.HasKey (PlayerPrefKeys.FirstLaunch)) return true;
+				return PlayerPrefs.GetInt (PlayerPrefKeys.FirstLaunch) == 1;
 			}
 			set {
-				PlayerPrefs.SetInt ("first_launch", value ? 1 : 0);
+				PlayerPrefs.SetInt (PlayerPrefKeys.FirstLaunch, value ? 1 : 0);
 				PlayerPrefs.Save ();
 			}
 		}
@@ -41,11 +41,11 @@ namespace Manager {
 		public bool Volume {
 			get {
 				// Sound defaults to on when never set.
-				if (!PlayerPrefs.HasKey ("volume")) return true;
-				return PlayerPrefs.GetInt ("volume") == 1;
+				if (!PlayerPrefs.HasKey (PlayerPrefKeys.Volume)) return true;
+				return PlayerPrefs.GetInt (PlayerPrefKeys.Volume) == 1;
 			}
 			set {
-				PlayerPrefs.SetInt ("volume", value ? 1 : 0);
+				PlayerPrefs.SetInt (PlayerPrefKeys.Volume, value ? 1 : 0);
 				PlayerPrefs.Save ();
 			}
 		}
@@ -55,11 +55,11 @@ namespace Manager {
 		/// </summary>
 		public bool FirstBestScore {
 			get {
-				if (!PlayerPrefs.HasKey ("first_best_score")) return true;
-				return PlayerPrefs.GetInt ("first_best_score") == 1;
+				if (!PlayerPrefs.HasKey (PlayerPrefKeys.FirstBestScore)) return true;
+				return PlayerPrefs.GetInt (PlayerPrefKeys.FirstBestScore) == 1;
 			}
 			set {
-				PlayerPrefs.SetInt ("first_best_score", value ? 1 : 0);
+				PlayerPrefs.SetInt (PlayerPrefKeys.FirstBestScore, value ? 1 : 0);
 				PlayerPrefs.Save ();
 			}
 		}
@@ -69,11 +69,11 @@ namespace Manager {
 		/// </summary>
 		public bool AlreadyReview {
 			get {
-				if (!PlayerPrefs.HasKey ("already_review")) return false;
-				return PlayerPrefs.GetInt ("already_review") == 1;
+				if (!PlayerPrefs.HasKey (PlayerPrefKeys.AlreadyReview)) return false;
+				return PlayerPrefs.GetInt (PlayerPrefKeys.AlreadyReview) == 1;
 			}
 			set {
-				PlayerPrefs.SetInt ("already_review", value ? 1 : 0);
+				PlayerPrefs.SetInt (PlayerPrefKeys.AlreadyReview, value ? 1 : 0);
 				PlayerPrefs.Save ();
 			}
 		}
@@ -85,15 +85,15 @@ namespace Manager {
 			// A countdown kept between calls. Starting at 2, calls return false, true, false,
 			// true, so every second call says to show.
 			int count = 2;
-			if (PlayerPrefs.HasKey ("interstitial_count")) {
-				count = PlayerPrefs.GetInt ("interstitial_count");
+			if (PlayerPrefs.HasKey (PlayerPrefKeys.InterstitialCount)) {
+				count = PlayerPrefs.GetInt (PlayerPrefKeys.InterstitialCount);
 			}
 			count--;
 			var b = count < 1;
 			if (b) {
 				count = 2;
 			}
-			PlayerPrefs.SetInt ("interstitial_count", count);
+			PlayerPrefs.SetInt (PlayerPrefKeys.InterstitialCount, count);
 			return b;
 		}
 
@@ -103,15 +103,15 @@ namespace Manager {
 		public bool NeedShowHouseAd() {
 			// The same countdown with 3, so every third call returns true.
 			int count = 3;
-			if (PlayerPrefs.HasKey ("house_ad_count")) {
-				count = PlayerPrefs.GetInt ("house_ad_count");
+			if (PlayerPrefs.HasKey (PlayerPrefKeys.HouseAdCount)) {
+				count = PlayerPrefs.GetInt (PlayerPrefKeys.HouseAdCount);
 			}
 			count--;
 			var b = count < 1;
 			if (b) {
 				count = 3;
 			}
-			PlayerPrefs.SetInt ("house_ad_count", count);
+			PlayerPrefs.SetInt (PlayerPrefKeys.HouseAdCount, count);
 			return b;
 		}
 
@@ -121,7 +121,7 @@ namespace Manager {
 		/// </summary>
 		public int[] getScores() {
 			// Stored highest first, with at most MAX_COUNT_SCORES entries.
-			return PlayerPrefsX.GetIntArray("scores");
+			return PlayerPrefsX.GetIntArray(PlayerPrefKeys.Scores);
 		}
 
 		public int getBestScore() {
@@ -164,7 +164,7 @@ namespace Manager {
 				// which may be the new one.
 				System.Array.Resize (ref scores, MAX_COUNT_SCORES);//10がランキングの最大数
 			}
-			PlayerPrefsX.SetIntArray ("scores", scores);
+			PlayerPrefsX.SetIntArray (PlayerPrefKeys.Scores, scores);
 			return isBest;
 		}
 
