@@ -24,8 +24,7 @@ public class HelpController : MonoBehaviour {
         Action<GameObject> fo = (GameObject objPanel) =>
         {
             // 前のシーンのレスポンスを実行
-            int c = SceneManager.sceneCount;
-            if (c > 1)
+            if (SceneManager.sceneCount > 1)
             {
                 Scene prevScene = SceneManager.GetSceneAt(0);
                 foreach (GameObject go in prevScene.GetRootGameObjects())

@@ -14,22 +14,22 @@ namespace Manager {
 		/// </summary>
 		public GameObject getCircle() {
 			GameObject circle = Resources.Load<GameObject>("Prefabs/Circle");
-			return Object.Instantiate(circle) as GameObject;
+			return Object.Instantiate(circle);
 		}
 
 		public GameObject getCat() {
 			GameObject cat = Resources.Load<GameObject>("Prefabs/Cat");
-			return Object.Instantiate(cat) as GameObject;
+			return Object.Instantiate(cat);
 		}
 
 		public GameObject getTransitionPanel() {
 			var panel = Resources.Load<GameObject>("Prefabs/TransitionPanel");
-			return Object.Instantiate (panel) as GameObject;
+			return Object.Instantiate (panel);
 		}
 
 		public GameObject getStar() {
 			var star = Resources.Load<GameObject>("Prefabs/Star");
-			return Object.Instantiate (star) as GameObject;
+			return Object.Instantiate (star);
 		}
 
 	}
