@@ -8,8 +8,8 @@ public class JsonUtility
 	{
 		bool bOk = false;
 
-		object dataType = GetDefaultValue(t);
-		ret = dataType;
+		object defaultValue = GetDefaultValue(t);
+		ret = defaultValue;
 
 		try
 		{
@@ -67,7 +67,7 @@ public class JsonUtility
 		}
 		catch (Exception e)
 		{
-			ret = dataType;
+			ret = defaultValue;
 			Debug.LogWarning("JsonUtility#GetData fail type=" + t + " key=[" + key + "] e=" + e);
 		}
 

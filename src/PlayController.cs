@@ -184,7 +184,7 @@ public class PlayController : MonoBehaviour {
 
     List<Column>  GetGuideColumns()
     {
-        Column tina = new Column(4, 4);
+        Column center = new Column(4, 4);
         int score = Singleton<Manager.SceneDataManager>.Instance.Score;
         int countGuideCircle = score < 2 ? 16 :
                                score < 4 ? 14 :
@@ -199,7 +199,7 @@ public class PlayController : MonoBehaviour {
             int row = UnityEngine.Random.Range(0, MAX_CIRCLE_IN_ROW);
             Column item = new Column(row, UnityEngine.Random.Range(0, row % 2 > 0 ? MAX_CIRCLE_IN_LINE : 8));
 
-            if (item.Equals(tina))
+            if (item.Equals(center))
             {
                 continue;
             }
