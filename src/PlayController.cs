@@ -93,17 +93,17 @@ public class PlayController : MonoBehaviour {
         {
             Circle.kStatus[] status = Singleton<Manager.PlayDataManager>.Instance.GetFiledStatus(row);
 
-            int MAX_CIRCLE_IN_LINE = 8;
-            float xBase = -(circleSize.x * 9) / 2 + xAdjust;
+            int circlesInLine = 8;
+            float xBase = -(circleSize.x * MAX_CIRCLE_IN_LINE) / 2 + xAdjust;
             if (row % 2 > 0)
             {
                 xBase -= (circleSize.x / 2) + (margin / 2);
-                MAX_CIRCLE_IN_LINE = 9;
+                circlesInLine = MAX_CIRCLE_IN_LINE;
             }
 
-            _mArrFieldCircleObjects[row] = new GameObject[MAX_CIRCLE_IN_LINE];
+            _mArrFieldCircleObjects[row] = new GameObject[circlesInLine];
 
-            for (int line = 0; line < MAX_CIRCLE_IN_LINE; line++)
+            for (int line = 0; line < circlesInLine; line++)
             {
                 Column item = new Column(row, line);
 
